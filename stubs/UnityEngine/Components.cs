@@ -20,7 +20,14 @@ namespace UnityEngine
         public Vector2 velocity;
         public float gravityScale = 1;
         public void AddForce(Vector2 force) => velocity = velocity + force * Time.fixedDeltaTime;
-        public void AddRelativeForce(Vector2 force) => AddForce(transform.rotation * (Vector3)force);
+
+        /// <summary>Turns the force by the body's 2D rotation, the angle about z; a turn about y leaves it as it is.</summary>
+        public void AddRelativeForce(Vector2 force)
+        {
+            var q = transform.rotation;
+            float z = System.MathF.Atan2(2 * (q.x * q.y + q.w * q.z), q.w * q.w - q.x * q.x + q.y * q.y - q.z * q.z);
+            AddForce(new Vector2(force.x * System.MathF.Cos(z) - force.y * System.MathF.Sin(z), force.x * System.MathF.Sin(z) + force.y * System.MathF.Cos(z)));
+        }
     }
 
     public class Collider2D : Behaviour { }

@@ -38,4 +38,27 @@ public abstract class SceneTest
         Host.Frame(1 / 60f);
         Host.Release(key);
     }
+
+    /// <summary>A breakable box with its colliders, drops and break effect.</summary>
+    protected GameObject Box(float x = 0)
+    {
+        var b = Level.Body("Box", "Box", x);
+        b.AddComponent<SpriteRenderer>();
+        var d = b.AddComponent<boxDestr>();
+        d.hero = l.hero; d.Destroyed = Host.Template("BoxPieces"); d.gold = l.Pickup("Coin", true);
+        d.potionHP = l.Pickup("HealthPotion", true, 0, "health"); d.potionMP = l.Pickup("ManaPotion", true, 0, "mana");
+        d.wallColl = new GameObject("BoxWall"); d.groundColl = new GameObject("BoxGround");
+        d.destrSound = new AudioClip("boxBreak");
+        return b;
+    }
+
+    /// <summary>An enemy missile of the type, aimed at the hero.</summary>
+    protected GameObject Missile(EnemyMissle.MissleType type, float x = 0)
+    {
+        var m = Level.Body("Missle", "Missle", x);
+        var e = m.AddComponent<EnemyMissle>();
+        e.hero = l.hero; e.type = type; e.missleDamage = 10;
+        e.destroyObject = Host.Template("MissleBreak"); e.soundDestroy = new AudioClip("missleBreak");
+        return m;
+    }
 }
