@@ -34,10 +34,11 @@ public class Level
         return g;
     }
 
-    /// <summary>Delivers a contact message to the receiver, as the engine's physics would.</summary>
+    /// <summary>Delivers a contact message to the receiver, as the engine's physics would: none where a collider is off.</summary>
     public static void Contact(GameObject receiver, string message, GameObject other)
     {
         var col = other.GetComponent<Collider2D>();
+        if (!col.enabled || receiver.GetComponent<Collider2D>() is Collider2D own && !own.enabled) return;
         receiver.SendMessage(message, message.Contains("Collision") ? new Collision2D(col) : col);
     }
 
