@@ -53,9 +53,12 @@ public abstract class SceneTest
     }
 
     /// <summary>An enemy missile of the type, aimed at the hero.</summary>
-    protected GameObject Missile(EnemyMissle.MissleType type, float x = 0)
+    protected GameObject Missile(EnemyMissle.MissleType type, float x = 0, bool template = false)
     {
-        var m = Level.Body("Missle", "Missle", x);
+        var m = template ? Host.Template("Missle") : new GameObject("Missle");
+        m.tag = "Missle";
+        m.AddComponent<BoxCollider2D>();
+        m.transform.position = new Vector3(x, 0, 0);
         var e = m.AddComponent<EnemyMissle>();
         e.hero = l.hero; e.type = type; e.missleDamage = 10;
         e.destroyObject = Host.Template("MissleBreak"); e.soundDestroy = new AudioClip("missleBreak");
