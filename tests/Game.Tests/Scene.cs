@@ -64,4 +64,45 @@ public abstract class SceneTest
         e.destroyObject = Host.Template("MissleBreak"); e.soundDestroy = new AudioClip("missleBreak");
         return m;
     }
+
+    /// <summary>Gives every empty GameObject field of the script a hidden object and every empty Transform field a point.</summary>
+    protected static void Parts(object script)
+    {
+        foreach (var f in script.GetType().GetFields())
+        {
+            if (f.GetValue(script) != null) continue;
+            if (f.FieldType == typeof(GameObject)) { var g = new GameObject(f.Name); g.SetActive(false); f.SetValue(script, g); }
+            if (f.FieldType == typeof(Transform)) f.SetValue(script, new GameObject(f.Name).transform);
+        }
+        Level.Hud(script);
+    }
+
+    /// <summary>The level's twelve weapon and nine magic shop entries, known to the level-complete object.</summary>
+    protected (WeaponShop[] weapons, MagicShop[] magic) Shops()
+    {
+        var weapons = Enumerable.Range(1, 12).Select(i => Add<WeaponShop>(new GameObject("Weapon" + i))).ToArray();
+        var magic = Enumerable.Range(1, 9).Select(i => Add<MagicShop>(new GameObject("Magic" + i))).ToArray();
+        for (int i = 0; i < weapons.Length; i++)
+        {
+            var w = weapons[i];
+            w.hero = l.hero; w.weaponName = "weapon_" + (i + 1); w.weaponNumber = i + 1; w.price = 10 * (i + 1); w.damage = i + 1;
+            w.swordIcon = new Sprite("sword" + (i + 1)); w.buyingIcon = new Sprite("bought");
+            w.otherWeapons = weapons.Where(o => o != w).Select(o => o.gameObject).ToArray();
+            Parts(w);
+            w.isEnquip.gameObject.SetActive(false);
+        }
+        for (int i = 0; i < magic.Length; i++)
+        {
+            var m = magic[i];
+            m.hero = l.hero; m.magicName = "magic_" + (i + 1); m.magicNumber = i + 1; m.price = 20;
+            m.magicIcon = new Sprite("spell" + (i + 1)); m.buyingIcon = new Sprite("bought");
+            m.otherMagic = magic.Where(o => o != m).Select(o => o.gameObject).ToArray();
+            Level.Hud(m);
+            m.isEnquip.gameObject.SetActive(false);
+        }
+        var lc = l.levelComp.GetComponent<LevelComplete>();
+        lc.WeaponShops = weapons.Select(w => w.gameObject).ToArray();
+        lc.MagicShops = magic.Select(m => m.gameObject).ToArray();
+        return (weapons, magic);
+    }
 }
