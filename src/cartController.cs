@@ -38,7 +38,7 @@ public class cartController : MonoBehaviour {
 
         range = transform.position.x - RightEnd.transform.position.x;
 
-        if (range < 45) {
+        if (range < -45) {
 
             cam.transform.position = new Vector3(transform.position.x, transform.position.y, -58);
 
