@@ -32,7 +32,7 @@ public class cartController : MonoBehaviour {
 
         if (Input.GetKeyDown(KeyCode.W) && OnGround) {
 
-            GetComponent<Rigidbody2D>().velocity = new Vector2(0, jump);
+            Jump();
 
         }
 

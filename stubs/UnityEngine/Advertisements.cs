@@ -23,7 +23,7 @@ namespace UnityEngine.Advertisements
 
         public static void Show(string placementId, ShowOptions options)
         {
-            var result = readyResult ?? ShowResult.Failed;
+            if (readyResult is not ShowResult result) return;
             readyResult = null;
             options?.resultCallback?.Invoke(result);
         }

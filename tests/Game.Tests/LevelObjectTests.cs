@@ -366,7 +366,6 @@ public class LevelObjectTests : SceneTest
         Assert.True(c.OnGround && wheels.GetComponent<AudioSource>().enabled);
         Tap(KeyCode.W);
         Assert.Equal(15, rb.velocity.y);
-        c.Jump();
         Assert.Contains("cartJump", Clips);
         Exit(wheels, l.ground);
         Assert.False(c.OnGround || wheels.GetComponent<AudioSource>().enabled);
