@@ -39,7 +39,7 @@ public class LevelObjectTests : SceneTest
         Assert.Equal((70f, 30f), (l.stats.health, l.stats.mana));
         Assert.Equal(new[] { "+20", "+10" }, Host.Objects.Where(g => g.name == "PotionText").Select(g => g.GetComponent<Text>().text));
         Assert.Single(Clips);
-        Enter(l.Pickup("Coin", false), l.enemy ?? l.ground);
+        Enter(l.Pickup("Coin", false), l.ground);
         Assert.Equal(1, l.stats.gold);
     }
 
