@@ -38,7 +38,7 @@ public class Fairy : MonoBehaviour {
 				AttackTimer = 0;
 			}
 			//Если враг погиб, феи нацеливается на ближайший
-			if (enemy.GetComponent<EnemyStats> ().Health < 0)
+			if (enemy.GetComponent<EnemyStats> ().Health <= 0)
 				enemy = null;
 		}
 		//Если врагов не осталось, фея не атакует

@@ -523,9 +523,8 @@ public class HeroController : MonoBehaviour
             cam.GetComponent<SoundPlay>().play(jumpSound);
 
         }
-        // Jump_1 allows one extra jump in the air. It is cleared only while OnGround is true, so
-        // the grounded branch above and this one can both run on the same key press.
-        if(Jump_1 == false && sneak == false && slide == false && sneakZone == false && DamageTaken == false && !Dead && !useUnMoveMagic && !disabled)
+        // Jump_1 allows one extra jump in the air. It is cleared only while OnGround is true.
+        else if(Jump_1 == false && sneak == false && slide == false && sneakZone == false && DamageTaken == false && !Dead && !useUnMoveMagic && !disabled)
         {
             JumpAcceleration = true;
             Jump_1 = true;

@@ -186,7 +186,10 @@ public class IceGhostController : MonoBehaviour {
 		GetComponent<Animator>().SetBool("Skill_3", false);
 		GetComponent<Animator>().SetBool("Dead", true);
 		dead = true;
-		// The shards are hidden so none are left hanging mid-aim after death.
+		// The skills end and the shards are hidden so none are left hanging mid-aim after death.
+		skill_1 = false;
+		skill_2 = false;
+		skill_3 = false;
 		ice_1.SetActive(false);
 		ice_2.SetActive(false);
 		healthBar.gameObject.SetActive(false);

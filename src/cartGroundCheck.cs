@@ -42,9 +42,9 @@ public class cartGroundCheck : MonoBehaviour {
     void OnTriggerStay2D(Collider2D col)
     {
 
-        if (PlayerPrefs.GetInt("gameSound") == 1 && Time.timeScale != 0.0f) {
+        cart.GetComponent<cartController>().OnGround = true;
 
-            cart.GetComponent<cartController>().OnGround = true;
+        if (PlayerPrefs.GetInt("gameSound") == 1 && Time.timeScale != 0.0f) {
 
             GetComponent<AudioSource>().enabled = true;
 

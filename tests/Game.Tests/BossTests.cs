@@ -187,10 +187,13 @@ public class BossTests : SceneTest
         Assert.False(g.skill_2);
 
         Flags(g, "skill_1");
-        Play(0.6f);
+        Play(0.8f);
         g.GetComponent<EnemyStats>().Health = 0;
-        Host.Frame(1 / 60f);
+        Play(1f);
         Assert.False(g.ice_1.activeSelf || g.ice_2.activeSelf || g.healthBar.gameObject.activeSelf);
+        Assert.Equal(2, Count("Shard"));
+        var anim = g.GetComponent<Animator>();
+        Assert.True(anim.GetBool("Dead") && !anim.GetBool("Skill_1") && !anim.GetBool("Skill_2") && !anim.GetBool("Skill_3"));
     }
 
     [Fact]

@@ -57,7 +57,7 @@ public class HeroTests : SceneTest
         Host.Press(KeyCode.W);
         OnGround(2 / 60f);
         Assert.True(anim.GetBool("Jumping"));
-        Assert.Contains("jump", Clips);
+        Assert.Single(Clips, "jump");
         Assert.Equal(20, rb.velocity.y);
         rb.velocity = new Vector2(0, 0);
         Host.Release(KeyCode.W);

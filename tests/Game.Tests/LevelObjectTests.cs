@@ -372,6 +372,13 @@ public class LevelObjectTests : SceneTest
         rb.velocity = new Vector2(0, 0);
         c.Jump();
         Assert.Equal(0, rb.velocity.y);
+        Host.Frame(1 / 60f);
+        PlayerPrefs.SetInt("gameSound", 0);
+        Stay(wheels, l.ground);
+        Tap(KeyCode.W);
+        Assert.True(c.OnGround && !wheels.GetComponent<AudioSource>().enabled);
+        Assert.Equal(15, rb.velocity.y);
+        PlayerPrefs.SetInt("gameSound", 1);
         c.down();
         Assert.Equal((7f, 5f, true), (cart.GetComponent<BoxCollider2D>().size.x, cart.GetComponent<BoxCollider2D>().size.y, c.hero.GetComponent<Animator>().GetBool("down")));
         c.downUp();

@@ -284,6 +284,13 @@ public class MagicTests : SceneTest
         int stars = Clips.Count(c => c == "star");
         Play(1f);
         Assert.Equal(stars, Clips.Count(c => c == "star"));
+        Stay(m.fairyTrigger, enemy);
+        enemy.GetComponent<EnemyStats>().Health = 0;
+        stars = Clips.Count(c => c == "star");
+        Play(1f);
+        Assert.Null(f.enemy);
+        Assert.Equal(stars, Clips.Count(c => c == "star"));
+        Assert.True(m.Fairy.GetComponent<Animator>().GetBool("Idle") && !m.Fairy.GetComponent<Animator>().GetBool("Attack"));
         enemy.GetComponent<EnemyStats>().NoTarget = true;
         Stay(m.fairyTrigger, enemy);
         Assert.Null(f.enemy);
