@@ -101,7 +101,7 @@ public class StandFiringEnemy : MonoBehaviour {
             }
         }
 
-        if (!firing || (enemy.GetComponent<EnemyStats>().hero.GetComponent<HeroController>().disabled) && enemy.GetComponent<EnemyStats>().Health > 0)
+        if ((!firing || enemy.GetComponent<EnemyStats>().hero.GetComponent<HeroController>().disabled) && enemy.GetComponent<EnemyStats>().Health > 0)
         {
             enemy.GetComponent<Animator>().SetBool("Attack", false);
             enemy.GetComponent<Animator>().SetBool("Idle", true);

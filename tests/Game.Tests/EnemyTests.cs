@@ -135,6 +135,8 @@ public class EnemyTests : SceneTest
         enemy.GetComponent<EnemyStats>().Health = 0;
         Host.Frame(1 / 60f);
         Assert.Equal((5, 3), (l.stats.currentExp, Count("Coin")));
+        Host.Frame(1 / 60f);
+        Assert.False(enemy.GetComponent<Animator>().GetBool("Idle"));
     }
 
     [Fact]
