@@ -108,10 +108,13 @@ public class LevelComplete : MonoBehaviour {
         if (boxes >= MaxBoxes && !one)
         {
 
+            if (PlayerPrefs.GetInt(levelNumber + "_boxes") == 0)
+            {
+                hero.GetComponent<HeroStats>().gold += rewardForAllBoxes;
+                goldfor += rewardForAllBoxes;
+            }
             PlayerPrefs.SetInt(levelNumber + "_boxes", 1);
             BoxesComp.GetComponent<Button>().interactable = true;
-            hero.GetComponent<HeroStats>().gold += rewardForAllBoxes;
-            goldfor += rewardForAllBoxes;
             one = true;
 
         }

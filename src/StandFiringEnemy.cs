@@ -145,7 +145,7 @@ public class StandFiringEnemy : MonoBehaviour {
 
             if (goldSpeed > 0)
             {
-                goldSpeed -= 1.5f;
+                goldSpeed = Mathf.Max(goldSpeed - 1.5f, 0);
             }
 
 

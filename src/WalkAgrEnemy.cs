@@ -124,12 +124,10 @@ public class WalkAgrEnemy : MonoBehaviour
 
             if (goldSpeed > 0)
             {
-                goldSpeed -= 1.5f;
+                goldSpeed = Mathf.Max(goldSpeed - 1.5f, 0);
             }
 
-            // This counts fixedDeltaTime per frame while running in Update, so the removal delay
-            // depends on frame rate, not on real seconds.
-            time = time + Time.fixedDeltaTime;
+            time = time + Time.deltaTime;
             if (time >= timerDead)
             {
                 Destroy(this.enemy);
@@ -287,12 +285,12 @@ public class WalkAgrEnemy : MonoBehaviour
     }
 
     /// <summary>
-    /// Aggro starts on any frame the hero stays in the trigger and it is not already active, so it
-    /// re-arms after timing out and the sound plays again.
+    /// Aggro starts on any frame the hero stays in the trigger while the enemy lives and it is not
+    /// already active, so it re-arms after timing out and the sound plays again.
     /// </summary>
     void OnTriggerStay2D(Collider2D col)
     {
-        if (col.tag == "Player" && agr == false)
+        if (col.tag == "Player" && agr == false && enemy.GetComponent<EnemyStats>().Health > 0)
         {
             agr = true;
             hero.GetComponent<HeroController>().cam.GetComponent<SoundPlay>().play(agrSound);

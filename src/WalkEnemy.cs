@@ -86,12 +86,10 @@ public class WalkEnemy : MonoBehaviour
 
             if (goldSpeed > 0)
             {
-                goldSpeed -= 1.5f;
+                goldSpeed = Mathf.Max(goldSpeed - 1.5f, 0);
             }
 
-            // Uses fixedDeltaTime inside Update, so timerDead is counted in frames times the fixed
-            // step.
-            time += Time.fixedDeltaTime;
+            time += Time.deltaTime;
             if (time >= timerDead)
             {
                 Destroy(this.gameObject);

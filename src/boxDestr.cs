@@ -63,7 +63,7 @@ public class boxDestr : MonoBehaviour {
                 }
                 if (speed > 0)
                 {
-                    speed -= 20 * 0.075f;
+                    speed = Mathf.Max(speed - 20 * 0.075f, 0);
                 }
             }
             if (random >= 76)
@@ -91,8 +91,7 @@ public class boxDestr : MonoBehaviour {
                 }
             }
 
-            // Time is advanced by the fixed step per frame, not by real elapsed time.
-            time += Time.fixedDeltaTime;
+            time += Time.deltaTime;
             // Once, after a quarter second, the hero is taken off the box ground so it can fall
             // through the gap left behind.
             if (time >= 0.25f && !one && hero.GetComponent<HeroController>().OnBoxGround)

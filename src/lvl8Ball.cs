@@ -34,7 +34,7 @@ public class lvl8Ball : MonoBehaviour
             bollingBool = false;
         }
 
-        if (bollingBool)
+        if (bollingBool && !destroyOne)
         {
             bollingTimer += Time.deltaTime;
             if (bollingTimer >= 0.27f)

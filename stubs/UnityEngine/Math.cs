@@ -69,6 +69,7 @@ namespace UnityEngine
     {
         /// <summary>Rounds halves to even, as the engine does: 2.5 gives 2, 3.5 gives 4.</summary>
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
+        public static float Max(float a, float b) => Math.Max(a, b);
     }
 
     public static class Random

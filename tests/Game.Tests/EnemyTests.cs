@@ -43,7 +43,7 @@ public class EnemyTests : SceneTest
         Assert.All(coins, c => Assert.Equal(l.hero, c.GetComponent<GetGold>().hero));
         Play(0.3f);
         Assert.Equal(3, coins.Select(c => c.transform.position.x).Distinct().Count());
-        Play(0.6f);
+        Play(0.75f);
         Assert.True(enemy == null);
         Assert.Equal(15, l.stats.currentExp);
         Enter(coins[0], l.hero);

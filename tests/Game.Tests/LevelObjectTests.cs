@@ -84,7 +84,7 @@ public class LevelObjectTests : SceneTest
         Assert.True(hc.OnGround);
         Play(0.15f);
         Assert.False(hc.OnGround || hc.OnBoxGround);
-        Play(0.6f);
+        Play(0.8f);
         Assert.True(box == null);
     }
 
