@@ -21,7 +21,7 @@ public class CeilingSpikes : MonoBehaviour {
 
 			hero.GetComponent<HeroStats>().health -= damage;
 
-			Text TEXT = Instantiate (hero.GetComponent<HeroController>().text, hero.GetComponent<HeroController>().textSpawn.transform.position, Quaternion.identity, hero.GetComponent<HeroController>().textSpawn.transform.parent) as Text;
+			Text TEXT = Instantiate (hero.GetComponent<HeroController>().text, hero.GetComponent<HeroController>().textSpawn.transform.position, Quaternion.identity, hero.GetComponent<HeroController>().textSpawn.transform.parent);
 			// The floating text shows the damage with a leading minus, for example "-15".
 			TEXT.text = "-" + damage;
 

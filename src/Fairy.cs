@@ -30,7 +30,7 @@ public class Fairy : MonoBehaviour {
 				//Атаковать
 				fairy.GetComponent<Animator> ().SetBool ("Idle", false);
 				fairy.GetComponent<Animator> ().SetBool ("Attack", true);
-				GameObject star2 = Instantiate (star, starsSpawn.position, Quaternion.identity) as GameObject;
+				GameObject star2 = Instantiate (star, starsSpawn.position, Quaternion.identity);
 				hero.GetComponent<HeroController> ().cam.GetComponent<SoundPlay> ().play (starCast);
 				// The star needs the hero to read FairyStarDamage and to find the sound camera.
 				star2.GetComponent<Fireball> ().hero = hero;

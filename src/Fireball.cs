@@ -31,7 +31,7 @@ public class Fireball : MonoBehaviour {
 			if (type == MissleType.Fireball) {
 				//Первый (основной) коллайдер врага
 				col.GetComponent<EnemyStats> ().Health -= hero.GetComponent<HeroMagic> ().fireballDamage;
-				Text damgeText = Instantiate (col.GetComponent<EnemyStats> ().text, col.GetComponent<EnemyStats> ().textSpawn.transform.position, Quaternion.identity, col.GetComponent<EnemyStats> ().textSpawn.transform.parent) as Text;
+				Text damgeText = Instantiate (col.GetComponent<EnemyStats> ().text, col.GetComponent<EnemyStats> ().textSpawn.transform.position, Quaternion.identity, col.GetComponent<EnemyStats> ().textSpawn.transform.parent);
 				damgeText.text = "-" + hero.GetComponent<HeroMagic> ().fireballDamage;
 			}
 
@@ -39,7 +39,7 @@ public class Fireball : MonoBehaviour {
 			if (type == MissleType.FairyStar) {
 				//Первый (основной) коллайдер врага
 				col.GetComponent<EnemyStats> ().Health -= hero.GetComponent<HeroMagic> ().FairyStarDamage;
-				Text damgeText = Instantiate (col.GetComponent<EnemyStats> ().text, col.GetComponent<EnemyStats> ().textSpawn.transform.position, Quaternion.identity, col.GetComponent<EnemyStats> ().textSpawn.transform.parent) as Text;
+				Text damgeText = Instantiate (col.GetComponent<EnemyStats> ().text, col.GetComponent<EnemyStats> ().textSpawn.transform.position, Quaternion.identity, col.GetComponent<EnemyStats> ().textSpawn.transform.parent);
 				damgeText.text = "-" + hero.GetComponent<HeroMagic> ().FairyStarDamage;
 			}
 
@@ -56,7 +56,7 @@ public class Fireball : MonoBehaviour {
 			if (type == MissleType.Fireball) {
 				//Какой-либо частичный (дополнительный) коллайдер врага
 				col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().Health -= hero.GetComponent<HeroMagic> ().fireballDamage;
-				Text damgeText = Instantiate (col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().text, col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().textSpawn.transform.position, Quaternion.identity, col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().textSpawn.transform.parent) as Text;
+				Text damgeText = Instantiate (col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().text, col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().textSpawn.transform.position, Quaternion.identity, col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().textSpawn.transform.parent);
 				damgeText.text = "-" + hero.GetComponent<HeroMagic> ().fireballDamage;
 			}
 
@@ -64,7 +64,7 @@ public class Fireball : MonoBehaviour {
 			if (type == MissleType.FairyStar) {
 				//Какой-либо частичный (дополнительный) коллайдер врага
 				col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().Health -= hero.GetComponent<HeroMagic> ().FairyStarDamage;
-				Text damgeText = Instantiate (col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().text, col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().textSpawn.transform.position, Quaternion.identity, col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().textSpawn.transform.parent) as Text;
+				Text damgeText = Instantiate (col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().text, col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().textSpawn.transform.position, Quaternion.identity, col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().textSpawn.transform.parent);
 				damgeText.text = "-" + hero.GetComponent<HeroMagic> ().FairyStarDamage;
 			}
 

@@ -16,7 +16,7 @@ public class FlashLightning : MonoBehaviour {
 				//Основной (первый) коллайдер врага
 				col.GetComponent<EnemyStats> ().Health -= hero.GetComponent<HeroMagic> ().flashDamage;
 				hero.GetComponent<HeroController> ().cam.GetComponent<SoundPlay> ().play (damageSound);
-				Text damgeText = Instantiate (col.GetComponent<EnemyStats> ().text, col.GetComponent<EnemyStats> ().textSpawn.transform.position, Quaternion.identity, col.GetComponent<EnemyStats> ().textSpawn.transform.parent) as Text;
+				Text damgeText = Instantiate (col.GetComponent<EnemyStats> ().text, col.GetComponent<EnemyStats> ().textSpawn.transform.position, Quaternion.identity, col.GetComponent<EnemyStats> ().textSpawn.transform.parent);
 				damgeText.text = "-" + hero.GetComponent<HeroMagic> ().flashDamage;
 				col.GetComponent<enemyDamageTaken> ().flash = true;
 			}
@@ -26,7 +26,7 @@ public class FlashLightning : MonoBehaviour {
 				//Доп. (не первый) коллайдер врага
 				col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().Health -= hero.GetComponent<HeroMagic> ().flashDamage;
 				hero.GetComponent<HeroController> ().cam.GetComponent<SoundPlay> ().play (damageSound);
-				Text damgeText = Instantiate (col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().text, col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().textSpawn.transform.position, Quaternion.identity, col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().textSpawn.transform.parent) as Text;
+				Text damgeText = Instantiate (col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().text, col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().textSpawn.transform.position, Quaternion.identity, col.GetComponent<EnemyParts> ().enemy.GetComponent<EnemyStats> ().textSpawn.transform.parent);
 				damgeText.text = "-" + hero.GetComponent<HeroMagic> ().flashDamage;
 				col.GetComponent<EnemyParts> ().enemy.GetComponent<enemyDamageTaken> ().flash = true;
 			}

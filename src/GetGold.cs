@@ -44,7 +44,7 @@ public class GetGold : MonoBehaviour {
             hero.GetComponent<HeroStats>().health += ((hero.GetComponent<HeroStats>().maxHealth / 100f) * 20f);
             Text clone;
             // Floating label spawns at textSpawn under the same parent so it shares that canvas.
-            clone = (Text)Instantiate(healthText, hero.GetComponent<HeroController>().textSpawn.transform.position, Quaternion.identity, hero.GetComponent<HeroController>().textSpawn.transform.parent);
+            clone = Instantiate(healthText, hero.GetComponent<HeroController>().textSpawn.transform.position, Quaternion.identity, hero.GetComponent<HeroController>().textSpawn.transform.parent);
             clone.text = "+" + ((hero.GetComponent<HeroStats>().maxHealth / 100f) * 20f);
             if (PlayerPrefs.GetInt("gameSound") == 1)
             {
@@ -58,7 +58,7 @@ public class GetGold : MonoBehaviour {
             // Same 20% rule as health, e.g. maxMana 50 adds 10.
             hero.GetComponent<HeroStats>().mana += ((hero.GetComponent<HeroStats>().maxMana / 100f) * 20f);
             Text clone;
-            clone = (Text)Instantiate(ManaText, hero.GetComponent<HeroController>().textSpawn.transform.position, Quaternion.identity, hero.GetComponent<HeroController>().textSpawn.transform.parent);
+            clone = Instantiate(ManaText, hero.GetComponent<HeroController>().textSpawn.transform.position, Quaternion.identity, hero.GetComponent<HeroController>().textSpawn.transform.parent);
             clone.text = "+" + ((hero.GetComponent<HeroStats>().maxMana / 100f) * 20f);
             if (PlayerPrefs.GetInt("gameSound") == 1)
             {

@@ -81,7 +81,7 @@ public class IceGhostController : MonoBehaviour {
 			// Shards fire in sequence: the first at 1 s and the second at 1.5 s. Each one's inst
 			// flag keeps it hidden after it has fired.
 			if (skill_1_Timer >= 1 && ice_1_inst == false) {
-				GameObject MISSLE = Instantiate (ice_Missle, ice_1.transform.position, ice_1.transform.rotation) as GameObject;
+				GameObject MISSLE = Instantiate (ice_Missle, ice_1.transform.position, ice_1.transform.rotation);
 				// The missile prefab's MissleLink points to the object that carries EnemyMissle,
 				// which needs the hero as its target.
 				MISSLE.GetComponent<MissleLink>().missle.GetComponent<EnemyMissle> ().hero = GetComponent<EnemyStats>().hero;
@@ -89,7 +89,7 @@ public class IceGhostController : MonoBehaviour {
 				ice_1_inst = true;
 			}
 			if (skill_1_Timer >= 1.5f && ice_2_inst == false) {
-				GameObject MISSLE_2 = Instantiate (ice_Missle, ice_2.transform.position, ice_2.transform.rotation) as GameObject;
+				GameObject MISSLE_2 = Instantiate (ice_Missle, ice_2.transform.position, ice_2.transform.rotation);
 				MISSLE_2.GetComponent<MissleLink>().missle.GetComponent<EnemyMissle> ().hero = GetComponent<EnemyStats>().hero;
 				ice_2.SetActive(false);
 				ice_2_inst = true;
@@ -126,7 +126,7 @@ public class IceGhostController : MonoBehaviour {
 			// isSpawn keeps the spawner to one per use of skill 3. The spawner is never destroyed
 			// here, so each use adds another one that keeps running.
 			if (isSpawn == false) {
-				GameObject SPIKES = Instantiate(spikes, spikesSpawn.position, Quaternion.identity) as GameObject;
+				GameObject SPIKES = Instantiate(spikes, spikesSpawn.position, Quaternion.identity);
 				SPIKES.GetComponent<spikesSpawn>().cam = GetComponent<EnemyStats>().hero.GetComponent<HeroController>().cam;
 				isSpawn = true;
 			}
