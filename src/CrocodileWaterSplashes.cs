@@ -34,9 +34,9 @@ public class CrocodileWaterSplashes : MonoBehaviour {
 
 	void OnTriggerEnter2D (Collider2D trig) {
 		if (trig.tag == "Enemy") {
-			GameObject CROCODILE = Instantiate (Splash, Crocodile.transform.position, Quaternion.identity) as GameObject;
+			GameObject splash = Instantiate (Splash, Crocodile.transform.position, Quaternion.identity);
 			// The splash keeps the crocodile's x and is set 2 units above this trigger.
-			CROCODILE.transform.position = new Vector2(CROCODILE.transform.position.x, transform.position.y + 2f);
+			splash.transform.position = new Vector2(splash.transform.position.x, transform.position.y + 2f);
 			// There is no sound during the first 0.5 s, which silences splashes that happen on
 			// load.
 			if (dist <= needDistanceToSound && startSound >= 0.5f) {
