@@ -280,7 +280,7 @@ public class LevelComplete : MonoBehaviour {
 
         if (bossFairy && bossRush) {
 
-            MagicShops[7].GetComponent<MagicShop>().loadBuy(); ;
+            MagicShops[7].GetComponent<MagicShop>().loadBuy();
             PlayerPrefs.SetInt("bossRush", 1);
 
         }
